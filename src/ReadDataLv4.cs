@@ -766,6 +766,7 @@ public class ReadDataLv4 : MonoBehaviour {
 
             if (i == linesInFile.Length - 1)
             {
+                ids.Clear();
                 isstart = false;
             }
         }
@@ -806,7 +807,6 @@ public class ReadDataLv4 : MonoBehaviour {
                 c++;
                 if (i > 0 && ids.Contains(c))
                 {
-                    ids.Remove(c);
                     var temp = (GameObject)Instantiate(bricks[i], listPos[c - 1], Quaternion.identity);
                     temp.name = "" + c;
                     temp.transform.SetParent(tran);
