@@ -19,4 +19,116 @@ public class MenuTests : Game
 		Assert.Contains("UI/HighScoreDialog/1/Score: 700", Show());
 		Assert.Contains("UI/HighScoreDialog/2/Score: ...", Show());
 	}
+
+	[Fact]
+	public void M2_PlayStartsANewGameOrOffersToContinueTheSavedOne()
+	{
+		Host.Start();
+		Do("click NewGame", "click Play", "wait 3");
+		Assert.Contains("UI/Level: 1", Show());
+		Assert.Equal(LevelCells(1).Count(c => int.Parse(c) > 0), Data.transform.childCount);
+
+		Continue(7, "1,2,", 1, "1234");
+		Assert.Equal(7, Data.currentLevel);
+		Assert.Contains("UI/Score: Score: 1234", Show());
+		Assert.Contains("UI/Life: Life: 1", Show());
+
+		Do("click Pause", "click Menu", "wait 0.3", "click Yes", "wait 0.3", "click Play", "wait 0.3", "click NewGame", "wait 3");
+		Assert.Equal(0, PlayerPrefs.GetInt("continueMode"));
+		Assert.Contains("UI/Level: 1", Show());
+		Assert.Contains("UI/Score: Score: 0", Show());
+	}
+
+	[Fact]
+	public void M3_HighScoreDialogOpensAndClosesByButtonOrEscape()
+	{
+		Host.Start();
+		Do("click HighScore", "wait 0.3");
+		Assert.Contains("UI/HighScoreDialog/10/Score: ...", Show());
+		Do("click CloseHighScore", "wait 0.4");
+		Assert.DoesNotContain(Show(), l => l.StartsWith("UI/HighScoreDialog") || l.StartsWith("UI/BlackBackGround"));
+		Do("click HighScore", "wait 0.3", "key Escape", "wait 0.4");
+		Assert.DoesNotContain(Show(), l => l.StartsWith("UI/HighScoreDialog"));
+	}
+
+	[Fact]
+	public void M4_HelpSlidesInWithItsViewportAndTurnsPages()
+	{
+		Host.Start();
+		Do("click Help", "wait 0.3", "click NextBack");
+		Assert.Contains("UI/HelpDialog/NextBack/Text: Back", Show());
+		Rect view = GameObject.Find("HelpCamera").GetComponent<Camera>().rect;
+		Assert.Equal(0f, view.x, 3);
+		Assert.Equal(1f, view.width, 3);
+		Assert.Contains("MainActivity.unshowads()", Printed);
+		Do("click CloseHelp", "wait 0.4");
+		Assert.DoesNotContain(Show(), l => l.StartsWith("UI/HelpDialog"));
+		Assert.Equal("Next", Find<MainMenu>().nextBack.text);
+	}
+
+	[Fact]
+	public void M5_QuitDialogByButtonOrEscapeQuitsOnYes()
+	{
+		Host.Start();
+		Do("click Quit", "wait 0.3");
+		Assert.Contains("UI/ExitDialog/Text: Quit the game?", Show());
+		Do("click No", "wait 0.4");
+		Assert.DoesNotContain(Show(), l => l.StartsWith("UI/ExitDialog"));
+		Do("key Escape", "wait 0.3", "click Yes");
+		Assert.Contains("Quit", Printed.Split('\n').Select(l => l.Trim()));
+		Assert.True(EngineHost.QuitRequested);
+	}
+
+	[Fact]
+	public void M6_RateAndMoreGamesOpenTheStore()
+	{
+		Host.Start();
+		Do("click Rate", "click MoreGame");
+		Assert.Contains("OpenURL market://details?id=com.example.brickbreaker", Printed);
+		Assert.Contains("OpenURL market://search?q=pub:Sample+Game+Studio", Printed);
+	}
+
+	[Fact]
+	public void M7_AchievementsAndLeaderboardOnlineElseAToast()
+	{
+		Host.Start();
+		Do("click Achievements", "click Leaderboard");
+		Assert.Contains("MainActivity.showAchievementUnity()", Printed);
+		Assert.Contains("MainActivity.ShowLeaderBoardAll()", Printed);
+		Assert.DoesNotContain("ShowToastText", Printed);
+		EngineHost.Online = false;
+		Do("click Achievements", "click Leaderboard");
+		Assert.Equal(2, Printed.Split('\n').Count(l => l.Trim() == "MainActivity.ShowToastText(You are offline!)"));
+	}
+
+	[Fact]
+	public void M8_SettingsTogglesChangeTheGameAndTheirSprites()
+	{
+		Host.Start();
+		Do("click Music", "click Sound", "click WakeUp", "click Shake", "click Vibration");
+		Assert.Equal(0f, SoundManager.instance.volumeMusic);
+		Assert.Equal(0f, SoundManager.instance.volumeSound);
+		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
+		Assert.Equal(0, PlayerPrefs.GetInt("Shake", 1));
+		Assert.Equal(0, PlayerPrefs.GetInt("Vibration", 1));
+		Assert.Contains("UI/Music [MusicOff] (-3.00, -2.00)", Show());
+		Assert.Contains("UI/WakeUp [WakeUpOn] (-0.60, -2.00)", Show());
+		Do("click Mute", "wait 0.1");
+		Assert.Equal(0f, SoundManager.instance.GetComponent<AudioSource>().volume);
+		Assert.Contains("UI/Mute [MuteOff] (3.00, -2.00)", Show());
+	}
+
+	[Fact]
+	public void SavedTogglesComeBackOnTheNextStartButMuteIsNotSaved()
+	{
+		Host.Start();
+		Do("click Music", "click WakeUp", "click Mute");
+		EngineHost.Reset();
+		Host.Start();
+		Assert.Equal(0f, SoundManager.instance.volumeMusic);
+		Assert.Equal(1f, SoundManager.instance.volumeSound);
+		Assert.Contains("UI/Music [MusicOff] (-3.00, -2.00)", Show());
+		Assert.Contains("UI/WakeUp [WakeUpOn] (-0.60, -2.00)", Show());
+		Assert.Contains("UI/Mute [MuteOn] (3.00, -2.00)", Show());
+	}
 }

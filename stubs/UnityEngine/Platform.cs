@@ -49,7 +49,7 @@ namespace UnityEngine
 
         internal static string Path
         {
-            get => file ?? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "brick-breaker", "prefs.txt");
+            get => file ?? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "brick-breaker", "prefs.txt");
             set { file = value; values = null; }
         }
 
