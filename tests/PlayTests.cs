@@ -128,13 +128,16 @@ public class PlayTests : Game
 	[Fact]
 	public void P7_PauseSavesTheGameAndOffersRestartOrMenuWithAConfirm()
 	{
+		PlayerPrefs.SetString("hs_0", "900");
 		NewGame();
 		Do("click Pause", "wait 0.3");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Contains("UI/PauseDialog/Resume [Resume] (0.00, 2.52)", Show());
 		Assert.Equal(1, PlayerPrefs.GetInt("continueMode"));
 		Assert.Equal(24, PlayerPrefs.GetString("saveBricks").Split(',', System.StringSplitOptions.RemoveEmptyEntries).Length);
-		Do("click Resume", "wait 0.4");
+		Do("click HighScore", "wait 0.3");
+		Assert.Contains("UI/HighScoreDialog/1/Score: 900", Show());
+		Do("click CloseHighScore", "wait 0.3", "click Resume", "wait 0.4");
 		Assert.Equal(1f, Time.timeScale);
 		Do("background", "wait 0.3");
 		Assert.Equal(0f, Time.timeScale);

@@ -28,7 +28,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         public override Bounds bounds
         {
             get
@@ -59,7 +59,6 @@ namespace UnityEngine
     public sealed class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
     }
@@ -67,9 +66,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public float fraction { get; internal set; }
-        public Transform transform => collider ? collider.transform : null;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider;
     }
 
@@ -100,7 +96,7 @@ namespace UnityEngine
                 if (t.HasValue && t.Value <= bestT)
                 {
                     bestT = t.Value;
-                    best = new RaycastHit2D { collider = c, point = a + (b - a) * t.Value, fraction = t.Value };
+                    best = new RaycastHit2D { collider = c };
                 }
             }
             return best;
@@ -181,8 +177,8 @@ namespace UnityEngine
             }
             else
             {
-                EngineHost.Send(own.gameObject, "OnCollisionEnter2D", new Collision2D { collider = other, otherCollider = own });
-                EngineHost.Send(other.gameObject, "OnCollisionEnter2D", new Collision2D { collider = own, otherCollider = other });
+                EngineHost.Send(own.gameObject, "OnCollisionEnter2D", new Collision2D { collider = other });
+                EngineHost.Send(other.gameObject, "OnCollisionEnter2D", new Collision2D { collider = own });
             }
         }
 
