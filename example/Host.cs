@@ -36,8 +36,9 @@ public static class Host
 		switch (words[0])
 		{
 			case "click":
+				// Of the objects with that name, the one shown on top: the last made among those with a size.
 				GameObject target = EngineHost.Objects.Where(o => o.name == arg && o.activeInHierarchy)
-					.OrderBy(o => o.transform.lossyScale.x == 0 ? 1 : 0).FirstOrDefault();
+					.OrderBy(o => o.transform.lossyScale.x == 0 ? 0 : 1).LastOrDefault();
 				if (!target) { Console.WriteLine("no object " + arg); return; }
 				Tap(target.transform.position, 0);
 				break;

@@ -25,14 +25,15 @@ public static class Scenes
 		Transform ui = Common("Menu");
 		MainMenu menu = new GameObject("MainMenu").AddComponent<MainMenu>();
 		Picture("Background", ui, 0, 0, 720, 1280);
-		Label("Title", ui, 0, 450, "Brick Breaker", 600, 120);
-		Button("Play", ui, 0, 200, 300, 100, menu.Play);
-		Button("HighScore", ui, 0, 70, 300, 100, menu.HighScore);
-		Button("Help", ui, 0, -60, 300, 100, menu.Help);
+		Label("Title", ui, 0, 460, "Brick Breaker", 600, 120);
+		Button("Play", ui, 0, 270, 300, 100, menu.Play);
+		Button("NewGame", ui, 0, 150, 300, 100, menu.NewGame);
+		Button("HighScore", ui, 0, 30, 300, 100, menu.HighScore);
+		Button("Help", ui, 0, -90, 300, 100, menu.Help);
 		string[] toggles = { "Music", "Sound", "WakeUp", "Shake", "Vibration", "Mute" };
 		for (int i = 0; i < toggles.Length; i++)
 		{
-			OnOffButton toggle = Button(toggles[i], ui, -300 + i * 120, -200, 100, 100, null).AddComponent<OnOffButton>();
+			OnOffButton toggle = Button(toggles[i], ui, -300 + i * 120, -220, 100, 100, null).AddComponent<OnOffButton>();
 			toggle.type = (TypeOnOff)Enum.Parse(typeof(TypeOnOff), toggles[i]);
 			toggle.OnOff = toggle.GetComponent<Image>();
 			toggle.onStatus = EngineHost.Sprite(toggles[i] + "On", 1, 1);

@@ -24,7 +24,7 @@ public class MenuTests : Game
 	public void M2_PlayStartsANewGameOrOffersToContinueTheSavedOne()
 	{
 		Host.Start();
-		Do("click NewGame", "click Play", "wait 3");
+		Do("click NewGame", "wait 3");
 		Assert.Contains("UI/Level: 1", Show());
 		Assert.Equal(LevelCells(1).Count(c => int.Parse(c) > 0), Data.transform.childCount);
 
@@ -111,11 +111,11 @@ public class MenuTests : Game
 		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
 		Assert.Equal(0, PlayerPrefs.GetInt("Shake", 1));
 		Assert.Equal(0, PlayerPrefs.GetInt("Vibration", 1));
-		Assert.Contains("UI/Music [MusicOff] (-3.00, -2.00)", Show());
-		Assert.Contains("UI/WakeUp [WakeUpOn] (-0.60, -2.00)", Show());
+		Assert.Contains("UI/Music [MusicOff] (-3.00, -2.20)", Show());
+		Assert.Contains("UI/WakeUp [WakeUpOn] (-0.60, -2.20)", Show());
 		Do("click Mute", "wait 0.1");
 		Assert.Equal(0f, SoundManager.instance.GetComponent<AudioSource>().volume);
-		Assert.Contains("UI/Mute [MuteOff] (3.00, -2.00)", Show());
+		Assert.Contains("UI/Mute [MuteOff] (3.00, -2.20)", Show());
 	}
 
 	[Fact]
@@ -127,8 +127,8 @@ public class MenuTests : Game
 		Host.Start();
 		Assert.Equal(0f, SoundManager.instance.volumeMusic);
 		Assert.Equal(1f, SoundManager.instance.volumeSound);
-		Assert.Contains("UI/Music [MusicOff] (-3.00, -2.00)", Show());
-		Assert.Contains("UI/WakeUp [WakeUpOn] (-0.60, -2.00)", Show());
-		Assert.Contains("UI/Mute [MuteOn] (3.00, -2.00)", Show());
+		Assert.Contains("UI/Music [MusicOff] (-3.00, -2.20)", Show());
+		Assert.Contains("UI/WakeUp [WakeUpOn] (-0.60, -2.20)", Show());
+		Assert.Contains("UI/Mute [MuteOn] (3.00, -2.20)", Show());
 	}
 }
