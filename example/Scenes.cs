@@ -27,7 +27,6 @@ public static class Scenes
 		Picture("Background", ui, 0, 0, 720, 1280);
 		Label("Title", ui, 0, 460, "Brick Breaker", 600, 120);
 		Button("Play", ui, 0, 270, 300, 100, menu.Play);
-		Button("NewGame", ui, 0, 150, 300, 100, menu.NewGame);
 		Button("HighScore", ui, 0, 30, 300, 100, menu.HighScore);
 		Button("Help", ui, 0, -90, 300, 100, menu.Help);
 		string[] toggles = { "Music", "Sound", "WakeUp", "Shake", "Vibration", "Mute" };
@@ -282,7 +281,8 @@ public static class Scenes
 	{
 		GameObject go = Picture(name, parent, x, y, width, height).gameObject;
 		go.layer = ButtonLayer;
-		Box(go, width, height);
+		// A trigger: ButtonAnimation's raycast hits it, the ball's physics doesn't.
+		Box(go, width, height).isTrigger = true;
 		ButtonAnimation button = go.AddComponent<ButtonAnimation>();
 		button.layerButton = 1 << ButtonLayer;
 		button.clickedEvent = new UnityEvent();
@@ -305,7 +305,7 @@ public static class Scenes
 		Image black = Picture("BlackBackGround", ui, 0, 0, 720, 1280);
 		black.color = new Color(0, 0, 0, 0);
 		black.gameObject.layer = ButtonLayer;
-		Box(black.gameObject, 720, 1280);
+		Box(black.gameObject, 720, 1280).isTrigger = true;
 		black.gameObject.AddComponent<TweenAlpha>();
 		black.gameObject.SetActive(false);
 		return black.gameObject;

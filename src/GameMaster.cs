@@ -135,10 +135,15 @@ public class GameMaster : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Saves the game to continue: the level, score, lives and the bricks still standing.
+	/// Saves the game to continue: the level, score, lives and the bricks still standing; nothing once the game is over.
 	/// </summary>
 	public void saveData()
 	{
+		if(haveGameOver)
+		{
+			return;
+		}
+
 		string bricks = "";
 		foreach(Brick brick in data.GetComponentsInChildren<Brick>())
 		{

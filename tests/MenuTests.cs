@@ -23,8 +23,10 @@ public class MenuTests : Game
 	[Fact]
 	public void M2_PlayStartsANewGameOrOffersToContinueTheSavedOne()
 	{
+		int Interstitials() => Printed.Split('\n').Count(l => l.Trim() == "MainActivity.showInterstitial()");
 		Host.Start();
-		Do("click NewGame", "wait 3");
+		Do("click Play", "wait 3");
+		Assert.Equal(1, Interstitials());
 		Assert.Contains("UI/Level: 1", Show());
 		Assert.Equal(LevelCells(1).Count(c => int.Parse(c) > 0), Data.transform.childCount);
 
@@ -33,7 +35,10 @@ public class MenuTests : Game
 		Assert.Contains("UI/Score: Score: 1234", Show());
 		Assert.Contains("UI/Life: Life: 1", Show());
 
-		Do("click Pause", "click Menu", "wait 0.3", "click Yes", "wait 0.3", "click Play", "wait 0.3", "click NewGame", "wait 3");
+		Do("click Pause", "click Menu", "wait 0.3", "click Yes", "wait 0.3", "click Play", "wait 0.3");
+		int shown = Interstitials();
+		Do("click NewGame", "wait 3");
+		Assert.Equal(shown + 1, Interstitials());
 		Assert.Equal(0, PlayerPrefs.GetInt("continueMode"));
 		Assert.Contains("UI/Level: 1", Show());
 		Assert.Contains("UI/Score: Score: 0", Show());

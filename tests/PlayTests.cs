@@ -120,6 +120,7 @@ public class PlayTests : Game
 		Do("wait 0.3");
 		Assert.Contains("UI/GameOverDialog/FinalScore: 250", Show());
 		Assert.Equal("250", PlayerPrefs.GetString("hs_0"));
+		Do("key Escape", "wait 0.5");
 		Assert.Equal(0, PlayerPrefs.GetInt("continueMode", 1));
 		Do("click MenuGameOver", "wait 0.3", "click HighScore", "wait 0.3");
 		Assert.Contains("UI/HighScoreDialog/1/Score: 250", Show());
@@ -130,6 +131,10 @@ public class PlayTests : Game
 	{
 		PlayerPrefs.SetString("hs_0", "900");
 		NewGame();
+		Do("key Space", "wait 0.4");
+		Rigidbody2D ball = MainBall.GetComponent<Rigidbody2D>();
+		Vector2 course = ball.velocity;
+		float height = ball.transform.position.y;
 		Do("click Pause", "wait 0.3");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Contains("UI/PauseDialog/Resume [Resume] (0.00, 2.52)", Show());
@@ -139,6 +144,8 @@ public class PlayTests : Game
 		Assert.Contains("UI/HighScoreDialog/1/Score: 900", Show());
 		Do("click CloseHighScore", "wait 0.3", "click Resume", "wait 0.4");
 		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(course, ball.velocity);
+		Assert.True(ball.transform.position.y > height + 1);
 		Do("background", "wait 0.3");
 		Assert.Equal(0f, Time.timeScale);
 		Do("click Restart", "wait 0.3");
