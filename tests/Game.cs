@@ -32,6 +32,7 @@ public abstract class Game : IDisposable
 	}
 
 	protected string Printed => printed.ToString();
+	protected int PrintedTimes(string line) => Printed.Split('\n').Count(l => l.Trim() == line);
 	protected static void Do(params string[] commands) { foreach (string c in commands) Host.Execute(c); }
 	protected static List<string> Show() => Host.Show().ToList();
 	protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();

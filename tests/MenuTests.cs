@@ -23,10 +23,9 @@ public class MenuTests : Game
 	[Fact]
 	public void M2_PlayStartsANewGameOrOffersToContinueTheSavedOne()
 	{
-		int Interstitials() => Printed.Split('\n').Count(l => l.Trim() == "MainActivity.showInterstitial()");
 		Host.Start();
 		Do("click Play", "wait 3");
-		Assert.Equal(1, Interstitials());
+		Assert.Equal(1, PrintedTimes("MainActivity.showInterstitial()"));
 		Assert.Contains("UI/Level: 1", Show());
 		Assert.Equal(LevelCells(1).Count(c => int.Parse(c) > 0), Data.transform.childCount);
 
@@ -36,9 +35,9 @@ public class MenuTests : Game
 		Assert.Contains("UI/Life: Life: 1", Show());
 
 		Do("click Pause", "click Menu", "wait 0.3", "click Yes", "wait 0.3", "click Play", "wait 0.3");
-		int shown = Interstitials();
+		int shown = PrintedTimes("MainActivity.showInterstitial()");
 		Do("click NewGame", "wait 3");
-		Assert.Equal(shown + 1, Interstitials());
+		Assert.Equal(shown + 1, PrintedTimes("MainActivity.showInterstitial()"));
 		Assert.Equal(0, PlayerPrefs.GetInt("continueMode"));
 		Assert.Contains("UI/Level: 1", Show());
 		Assert.Contains("UI/Score: Score: 0", Show());
@@ -103,7 +102,7 @@ public class MenuTests : Game
 		Assert.DoesNotContain("ShowToastText", Printed);
 		EngineHost.Online = false;
 		Do("click Achievements", "click Leaderboard");
-		Assert.Equal(2, Printed.Split('\n').Count(l => l.Trim() == "MainActivity.ShowToastText(You are offline!)"));
+		Assert.Equal(2, PrintedTimes("MainActivity.ShowToastText(You are offline!)"));
 	}
 
 	[Fact]
