@@ -36,9 +36,9 @@ public static class Host
 		switch (words[0])
 		{
 			case "click":
-				// Of the objects with that name, the one shown on top: the last made among those with a size.
-				GameObject target = EngineHost.Objects.Where(o => o.name == arg && o.activeInHierarchy)
-					.OrderBy(o => o.transform.lossyScale.x == 0 ? 0 : 1).LastOrDefault();
+				// Of the shown objects with that name (active, with a size), the one on top: the last made.
+				GameObject target = EngineHost.Objects.LastOrDefault(o => o.name == arg && o.activeInHierarchy
+					&& o.transform.lossyScale.x != 0 && o.transform.lossyScale.y != 0);
 				if (!target) { Console.WriteLine("no object " + arg); return; }
 				Tap(target.transform.position, 0);
 				break;
