@@ -36,9 +36,8 @@ public static class Host
 		switch (words[0])
 		{
 			case "click":
-				// Of the shown objects with that name (active, with a size), the one on top: the last made.
-				GameObject target = EngineHost.Objects.LastOrDefault(o => o.name == arg && o.activeInHierarchy
-					&& o.transform.lossyScale.x != 0 && o.transform.lossyScale.y != 0);
+				// Of the shown objects with that name, the one on top: the last made.
+				GameObject target = EngineHost.Objects.LastOrDefault(o => o.name == arg && Shown(o));
 				if (!target) { Console.WriteLine("no object " + arg); return; }
 				Tap(target.transform.position, 0);
 				break;
@@ -87,10 +86,13 @@ public static class Host
 		return EngineHost.Objects.Where(o => o.transform.parent == null).SelectMany(o => Lines(o.transform, o.name, view)).ToList();
 	}
 
+	/// <summary>Active, and not at scale zero: what `show` lists and `click` may tap.</summary>
+	static bool Shown(GameObject o) => o.activeInHierarchy && o.transform.lossyScale.x != 0 && o.transform.lossyScale.y != 0;
+
 	static IEnumerable<string> Lines(Transform t, string path, Plane[] view)
 	{
 		GameObject go = t.gameObject;
-		if (!go.activeInHierarchy || t.lossyScale.x == 0 || t.lossyScale.y == 0) yield break;
+		if (!Shown(go)) yield break;
 		Vector3 p = t.position;
 		string at = string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", p.x, p.y);
 		Bounds bounds = t is RectTransform rect
