@@ -25,6 +25,7 @@ public class AddScoreItem : MonoBehaviour
     {
         // gm and data are only looked up for the types listed here; the cases that use them rely
         // on this.
+        type = type.ToLower();
         if (type.Contains("score") ||
             type.Contains("2x") || type.Contains("4x") || type.Contains("6x") || type.Contains("8x"))
         {

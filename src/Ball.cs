@@ -32,6 +32,10 @@ public class Ball : MonoBehaviour {
         currentSpeed = speed;
         dir.Normalize();
         colli = GetComponent<Collider2D>();
+        if (colli.sharedMaterial != null)
+        {
+            colli.sharedMaterial = Instantiate(colli.sharedMaterial);
+        }
         data = FindObjectOfType<ReadDataLv4>();
         rk = FindObjectOfType<Racket>();
 

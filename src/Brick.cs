@@ -352,6 +352,7 @@ public class Brick : MonoBehaviour {
 
                         if(numberHitBreakStock == 0)
                         {
+                            haveHit = true;
                             coli.enabled = false;
 
                             if (!isDiamond)

@@ -70,7 +70,7 @@ public class ButtonAnimation : MonoBehaviour
             {
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 RaycastHit2D hit = Physics2D.Raycast(ray.origin, ray.direction, Mathf.Infinity, layerButton);
-                if (hit && hit.collider.gameObject.name == gameObject.name)
+                if (hit && hit.collider.gameObject == gameObject)
                 {
                     isClicking = true;
                     Clicked();

@@ -158,7 +158,7 @@ public class PausedMenu : MonoBehaviour {
 
 		if(highScoreShow)
 		{
-			Time.timeScale = 1f;
+			Time.timeScale = 0f;
 			ConvertScreen.instance.TweenScale(highScoreDialog.GetComponent<TweenScale>(),Vector2.zero,new Vector2(1f,1f),StaticStrings.timeFade);
 			ConvertScreen.instance.TweenPosition(pauseDialog.GetComponent<TweenPosition>(),Vector2.zero, new Vector2(-720f,0),StaticStrings.timeFade);
 		}

@@ -41,12 +41,12 @@ public class Racket : MonoBehaviour {
 			{
 				if(Input.touches[i].phase == TouchPhase.Began || Input.touches[i].phase == TouchPhase.Stationary)
 				{
-					Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
+					Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(i).position);
 					RaycastHit2D hit = Physics2D.Raycast(ray.origin ,ray.direction,Mathf.Infinity, layerSet);
 					
 					if(hit)
 					{
-						if(hit.collider.gameObject.name == "Pause")
+						if(hit.collider.gameObject.name == "Pause" && !pm.isPause)
 						{
 							touchPause = true;
 							pm.Pause();
@@ -71,7 +71,7 @@ public class Racket : MonoBehaviour {
 
 				if(Input.touches[i].phase == TouchPhase.Moved && !touchPause)
 				{
-					Vector3 currentTouchPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+					Vector3 currentTouchPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position);
 					
 					if(leftLimit && rightLimit && rd4)
 					{

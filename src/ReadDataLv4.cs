@@ -702,6 +702,11 @@ public class ReadDataLv4 : MonoBehaviour {
 /// </summary>
     void removeBlock()
     {
+        if (tran.childCount == 0)
+        {
+            genBrick(currentLevel);
+            return;
+        }
         for (int i = 0; i < tran.childCount; i++)
         {
             if (tran.GetChild(i).gameObject)
@@ -837,7 +842,7 @@ public class ReadDataLv4 : MonoBehaviour {
                 if (ball.GetComponent<Ball>().currentSpeed != (0.5f * ball.GetComponent<Ball>().speed))
                 {
                     Vector2 temp = ball.GetComponent<Rigidbody2D>().velocity;
-                    ball.GetComponent<Rigidbody2D>().velocity = (0.5f) * temp;
+                    ball.GetComponent<Rigidbody2D>().velocity = (0.5f * ball.GetComponent<Ball>().speed / ball.GetComponent<Ball>().currentSpeed) * temp;
                     ball.GetComponent<Ball>().currentSpeed = ball.GetComponent<Ball>().speed / 2;
                 }
 
@@ -855,7 +860,7 @@ public class ReadDataLv4 : MonoBehaviour {
                 if (ball.GetComponent<Ball>().currentSpeed != (2 * ball.GetComponent<Ball>().speed))
                 {
                     Vector2 temp = ball.GetComponent<Rigidbody2D>().velocity;
-                    ball.GetComponent<Rigidbody2D>().velocity = (2.0f) * temp;
+                    ball.GetComponent<Rigidbody2D>().velocity = (2 * ball.GetComponent<Ball>().speed / ball.GetComponent<Ball>().currentSpeed) * temp;
                     ball.GetComponent<Ball>().currentSpeed = (2 * ball.GetComponent<Ball>().speed);
                 }
 

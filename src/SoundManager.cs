@@ -78,7 +78,7 @@ public class SoundManager : MonoBehaviour {
             aSrc.playOnAwake = true;
             aSrc.loop = true;
         } catch {
-            Debug.Log("Error Play Clip " + clip.name.ToString());
+            Debug.Log("Error Play Clip " + (clip ? clip.name : "null"));
         }
     }
 

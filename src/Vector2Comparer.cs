@@ -8,7 +8,7 @@ class Vector2Comparer : IComparer<Vector2> {
     /// sort top to bottom, then left to right
     /// </summary>
     public int Compare(Vector2 a, Vector2 b) {
-        if (a.y > b.y) {
+        if (a.y > b.y && !Mathf.Approximately(a.y, b.y)) {
             return -1;
         }
         if (Mathf.Approximately(a.y, b.y)) {

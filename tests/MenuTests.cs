@@ -90,6 +90,15 @@ public class MenuTests : Game
 		Do("click Rate", "click MoreGame");
 		Assert.Contains("OpenURL market://details?id=com.example.brickbreaker", Printed);
 		Assert.Contains("OpenURL market://search?q=pub:Sample+Game+Studio", Printed);
+		GameObject rate = GameObject.Find("Rate");
+		foreach (float y in new[] { -340f, 150f })
+		{
+			GameObject copy = Object.Instantiate(rate);
+			copy.transform.SetParent(rate.transform.parent, false);
+			copy.transform.localPosition = new Vector3(-170, y);
+		}
+		Do("click Rate(Clone)");
+		Assert.Equal(2, PrintedTimes("OpenURL market://details?id=com.example.brickbreaker"));
 	}
 
 	[Fact]

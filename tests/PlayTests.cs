@@ -48,6 +48,7 @@ public class PlayTests : Game
 	public void P4_EveryPickupTakesEffectUntilItsTimerRunsOut()
 	{
 		NewGame();
+		Data.bricks[3].GetComponent<Brick>().items[5].GetComponent<AddScoreItem>().type = "Score";
 		Drop(5);
 		long score = Master.score;
 		Assert.Equal(2000, score);
@@ -101,6 +102,13 @@ public class PlayTests : Game
 		Assert.Contains("UI/Level: 2", Show());
 		Assert.Equal(LevelCells(2).Count(c => int.Parse(c) > 0), Data.transform.childCount);
 		Assert.Equal(LevelCells(2).Count(c => int.Parse(c) > 1), Data.numberBrick);
+
+		for (int i = 0; i < Data.transform.childCount; i++) Object.Destroy(Data.transform.GetChild(i).gameObject);
+		Do("wait 0.1");
+		Data.numberBrick = 0;
+		Data.canGenBrick = true;
+		Do("wait 3.5");
+		Assert.Equal(LevelCells(3).Count(c => int.Parse(c) > 0), Data.transform.childCount);
 	}
 
 	[Fact]
@@ -142,7 +150,9 @@ public class PlayTests : Game
 		Assert.Equal(24, PlayerPrefs.GetString("saveBricks").Split(',', System.StringSplitOptions.RemoveEmptyEntries).Length);
 		Do("click HighScore", "wait 0.3");
 		Assert.Contains("UI/HighScoreDialog/1/Score: 900", Show());
-		Do("click CloseHighScore", "wait 0.3", "click Resume", "wait 0.4");
+		Do("click CloseHighScore", "wait 0.3");
+		Assert.Equal(0f, Time.timeScale);
+		Do("click Resume", "wait 0.4");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(course, ball.velocity);
 		Assert.True(ball.transform.position.y > height + 1);

@@ -96,6 +96,9 @@ public class RulesTests : Game
 		for (int hit = 1; hit <= 15; hit++) HitBrick("41");
 		Assert.Equal("StockBrickBroken", Brick("41").GetComponent<SpriteRenderer>().sprite.name);
 		HitBrick("41");
+		long score = Master.score;
+		HitBrick("41");
+		Assert.Equal(score, Master.score);
 		Do("wait 1");
 		Assert.Null(Brick("41"));
 
@@ -146,6 +149,22 @@ public class RulesTests : Game
 	}
 
 	[Fact]
+	public void ASpeedPickupSetsTheBallsSpeedWhicheverSpeedItHas()
+	{
+		NewGame();
+		Do("key Space");
+		Rigidbody2D ball = MainBall.GetComponent<Rigidbody2D>();
+		Drop(20);
+		Drop(19);
+		Assert.Equal(2.5f, ball.velocity.magnitude, 3);
+		Drop(20);
+		Assert.Equal(10f, ball.velocity.magnitude, 3);
+		Data.timeDurations[9] = Data.timeDurations[10] = 0;
+		Do("wait 0.1");
+		Assert.Equal(5f, ball.velocity.magnitude, 3);
+	}
+
+	[Fact]
 	public void ThePaddleStopsAtItsLimitsWhateverItsSize()
 	{
 		NewGame();
@@ -169,6 +188,17 @@ public class RulesTests : Game
 		Assert.Equal(new Vector2(-2.125f, 4.8f), cells[1]);
 		Assert.Equal(new Vector2(-2.975f, 4.4f), cells[8]);
 		Assert.Equal(new Vector2(2.975f, 1.2f), cells[79]);
+
+		GameObject grid = new GameObject("Grid");
+		foreach (Vector3 cell in new[] { new Vector3(0.85f, 4.800001f), new Vector3(0, 4.8f) })
+		{
+			Transform child = new GameObject("Cell").transform;
+			child.SetParent(grid.transform, false);
+			child.localPosition = cell;
+		}
+		ReadDataLv4 rounded = grid.AddComponent<ReadDataLv4>();
+		grid.SetActive(false);
+		Assert.Equal(0f, rounded.listPos[0].x);
 	}
 
 	[Fact]

@@ -27,7 +27,8 @@ namespace UnityEngine
         public override bool Equals(object o) => o is Object other ? this == other : o == null && !this;
         public override int GetHashCode() => id;
 
-        public static T Instantiate<T>(T original) where T : Object => (T)EngineHost.Clone(original, null);
+        public static T Instantiate<T>(T original) where T : Object =>
+            original is GameObject || original is Component ? (T)EngineHost.Clone(original, null) : (T)original.MemberwiseClone();
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)EngineHost.Clone(original, position);
         public static void Destroy(Object obj, float t = 0f) => EngineHost.Destroy(obj, t);
         public static void DestroyObject(Object obj) => EngineHost.Destroy(obj, 0f);
