@@ -60,6 +60,14 @@ public abstract class Game : IDisposable
 		Do("click Play", "wait 0.3", "click Continue", "wait 3.5");
 	}
 
+	/// <summary>Ends the level as its last counted brick does, and lets the next one be built.</summary>
+	protected static void CompleteLevel()
+	{
+		Data.numberBrick = 0;
+		Data.canGenBrick = true;
+		Do("wait 3.5");
+	}
+
 	protected static Transform Brick(string name) => Data.transform.FindChild(name);
 
 	/// <summary>Sends the ball in play up into a brick from just below it.</summary>

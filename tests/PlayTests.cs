@@ -96,18 +96,14 @@ public class PlayTests : Game
 	public void P5_ACompletedLevelLeadsToTheNextOne()
 	{
 		NewGame();
-		Data.numberBrick = 0;
-		Data.canGenBrick = true;
-		Do("wait 3.5");
+		CompleteLevel();
 		Assert.Contains("UI/Level: 2", Show());
 		Assert.Equal(LevelCells(2).Count(c => int.Parse(c) > 0), Data.transform.childCount);
 		Assert.Equal(LevelCells(2).Count(c => int.Parse(c) > 1), Data.numberBrick);
 
 		for (int i = 0; i < Data.transform.childCount; i++) Object.Destroy(Data.transform.GetChild(i).gameObject);
 		Do("wait 0.1");
-		Data.numberBrick = 0;
-		Data.canGenBrick = true;
-		Do("wait 3.5");
+		CompleteLevel();
 		Assert.Equal(LevelCells(3).Count(c => int.Parse(c) > 0), Data.transform.childCount);
 	}
 

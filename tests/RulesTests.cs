@@ -52,9 +52,7 @@ public class RulesTests : Game
 		Assert.Equal(new[] { "3", "5" }, Enumerable.Range(0, Data.transform.childCount).Select(i => Data.transform.GetChild(i).name));
 		Assert.Equal(2, Data.numberBrick);
 		Assert.Empty(Data.ids);
-		Data.numberBrick = 0;
-		Data.canGenBrick = true;
-		Do("wait 3.5");
+		CompleteLevel();
 		Assert.Equal(LevelCells(2).Count(c => int.Parse(c) > 0), Data.transform.childCount);
 	}
 
@@ -133,10 +131,8 @@ public class RulesTests : Game
 		foreach (int level in new[] { 3, 5, 10, 15, 20 })
 		{
 			Data.currentLevel = level - 1;
-			Data.numberBrick = 0;
-			Data.canGenBrick = true;
 			int live = Master.live;
-			Do("wait 3.5");
+			CompleteLevel();
 			Assert.Equal(level % 5 == 0 ? live + 1 : live, Master.live);
 			Assert.Contains("UI/Level: " + level, Show());
 		}
