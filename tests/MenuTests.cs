@@ -5,7 +5,7 @@ using Xunit;
 public class MenuTests : Game
 {
 	[Fact]
-	public void M1_MenuOpensWithTopTenMusicBannerAndReports()
+	public void MenuOpensWithTopTenMusicBannerAndReports()
 	{
 		PlayerPrefs.SetString("hs_0", "700");
 		Host.Start();
@@ -21,7 +21,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void M2_PlayStartsANewGameOrOffersToContinueTheSavedOne()
+	public void PlayStartsANewGameOrOffersToContinueTheSavedOne()
 	{
 		Host.Start();
 		Do("click Play", "wait 3");
@@ -44,7 +44,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void M3_HighScoreDialogOpensAndClosesByButtonOrEscape()
+	public void HighScoreDialogOpensAndClosesByButtonOrEscape()
 	{
 		Host.Start();
 		Do("click HighScore", "wait 0.3");
@@ -56,7 +56,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void M4_HelpSlidesInWithItsViewportAndTurnsPages()
+	public void HelpSlidesInWithItsViewportAndTurnsPages()
 	{
 		Host.Start();
 		Do("click Help", "wait 0.3", "click NextBack");
@@ -71,7 +71,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void M5_QuitDialogByButtonOrEscapeQuitsOnYes()
+	public void QuitDialogByButtonOrEscapeQuitsOnYes()
 	{
 		Host.Start();
 		Do("click Quit", "wait 0.3");
@@ -84,7 +84,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void M6_RateAndMoreGamesOpenTheStore()
+	public void RateAndMoreGamesOpenTheStore()
 	{
 		Host.Start();
 		Do("click Rate", "click MoreGame");
@@ -102,7 +102,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void M7_AchievementsAndLeaderboardOnlineElseAToast()
+	public void AchievementsAndLeaderboardOnlineElseAToast()
 	{
 		Host.Start();
 		Do("click Achievements", "click Leaderboard");
@@ -115,7 +115,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void M8_SettingsTogglesChangeTheGameAndTheirSprites()
+	public void SettingsTogglesChangeTheGameAndTheirSprites()
 	{
 		Host.Start();
 		Do("click Music", "click Sound", "click WakeUp", "click Shake", "click Vibration");

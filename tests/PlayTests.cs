@@ -6,7 +6,7 @@ using Xunit;
 public class PlayTests : Game
 {
 	[Fact]
-	public void P1_LevelIsBuiltFromItsFile()
+	public void LevelIsBuiltFromItsFile()
 	{
 		NewGame();
 		string[] cells = LevelCells(1);
@@ -17,7 +17,7 @@ public class PlayTests : Game
 	}
 
 	[Fact]
-	public void P2_DragMovesThePaddleWithinItsLimitsAndLaunchesTheBall()
+	public void DragMovesThePaddleWithinItsLimitsAndLaunchesTheBall()
 	{
 		NewGame();
 		Do("drag 2.5");
@@ -29,7 +29,7 @@ public class PlayTests : Game
 	}
 
 	[Fact]
-	public void P3_TheBallBreaksABrickForItsScoreAndTheBrickDropsAPickup()
+	public void TheBallBreaksABrickForItsScoreAndTheBrickDropsAPickup()
 	{
 		NewGame();
 		Master.percentGetItemsScore = 101;
@@ -45,7 +45,7 @@ public class PlayTests : Game
 	}
 
 	[Fact]
-	public void P4_EveryPickupTakesEffectUntilItsTimerRunsOut()
+	public void EveryPickupTakesEffectUntilItsTimerRunsOut()
 	{
 		NewGame();
 		Data.bricks[3].GetComponent<Brick>().items[5].GetComponent<AddScoreItem>().type = "Score";
@@ -93,7 +93,7 @@ public class PlayTests : Game
 	}
 
 	[Fact]
-	public void P5_ACompletedLevelLeadsToTheNextOne()
+	public void ACompletedLevelLeadsToTheNextOne()
 	{
 		NewGame();
 		CompleteLevel();
@@ -108,7 +108,7 @@ public class PlayTests : Game
 	}
 
 	[Fact]
-	public void P6_LosingEveryBallEndsTheGameAndSavesTheHighScore()
+	public void LosingEveryBallEndsTheGameAndSavesTheHighScore()
 	{
 		NewGame();
 		Do("key Space", "wait 2");
@@ -131,7 +131,7 @@ public class PlayTests : Game
 	}
 
 	[Fact]
-	public void P7_PauseSavesTheGameAndOffersRestartOrMenuWithAConfirm()
+	public void PauseSavesTheGameAndOffersRestartOrMenuWithAConfirm()
 	{
 		PlayerPrefs.SetString("hs_0", "900");
 		NewGame();
@@ -165,7 +165,7 @@ public class PlayTests : Game
 	}
 
 	[Fact]
-	public void P8_SoundAndMusicFollowTheSettings()
+	public void SoundAndMusicFollowTheSettings()
 	{
 		Host.Start();
 		Do("click Sound", "click Music", "click Play", "wait 3", "key Space");
