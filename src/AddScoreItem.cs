@@ -163,8 +163,8 @@ public class AddScoreItem : MonoBehaviour
                         for (int i = 0; i < GameMaster.Instance.balls.Count; i++)
                         {
                            
-                            GameObject go = Instantiate(GameMaster.Instance.balls[i], GameMaster.Instance.balls[i].transform.position - 0.4f * Vector3.right, Quaternion.identity) as GameObject;
-                            GameObject go2 = Instantiate(GameMaster.Instance.balls[i], GameMaster.Instance.balls[i].transform.position + 0.4f * Vector3.right, Quaternion.identity) as GameObject;
+                            GameObject go = Instantiate(GameMaster.Instance.balls[i], GameMaster.Instance.balls[i].transform.position - 0.4f * Vector3.right, Quaternion.identity);
+                            GameObject go2 = Instantiate(GameMaster.Instance.balls[i], GameMaster.Instance.balls[i].transform.position + 0.4f * Vector3.right, Quaternion.identity);
                             go.tag = "Ball";
                             go2.tag = "Ball";
                             // Balls in play send copies up-left and up-right at that ball's speed;

@@ -20,9 +20,9 @@ public class Racket : MonoBehaviour {
 	
 	void Start () {
 		rg = gameObject.GetComponent<Rigidbody2D>();
-		pm = (PausedMenu)FindObjectOfType<PausedMenu>();
+		pm = FindObjectOfType<PausedMenu>();
 		tran = transform;
-		rd4 = (ReadDataLv4)FindObjectOfType<ReadDataLv4>();
+		rd4 = FindObjectOfType<ReadDataLv4>();
 		bound = gameObject.GetComponent<Collider2D>().bounds.size.x;
 	}
 

@@ -81,7 +81,7 @@ public class ReadDataLv4 : MonoBehaviour {
             {
                 if (trans[i].gameObject.name != gameObject.name)
                 {
-                    listPos.Add((Vector2)trans[i].transform.position);
+                    listPos.Add(trans[i].transform.position);
                     DestroyObject(trans[i].gameObject);
                 }
             }
@@ -787,7 +787,7 @@ public class ReadDataLv4 : MonoBehaviour {
                 c++;
                 if (i > 0)
                 {
-                    var temp = (GameObject)Instantiate(bricks[i], listPos[c - 1], Quaternion.identity);
+                    var temp = Instantiate(bricks[i], listPos[c - 1], Quaternion.identity);
                     temp.name = "" + c;
                     temp.transform.SetParent(tran);
                     temp.transform.localScale = scale;
@@ -812,7 +812,7 @@ public class ReadDataLv4 : MonoBehaviour {
                 c++;
                 if (i > 0 && ids.Contains(c))
                 {
-                    var temp = (GameObject)Instantiate(bricks[i], listPos[c - 1], Quaternion.identity);
+                    var temp = Instantiate(bricks[i], listPos[c - 1], Quaternion.identity);
                     temp.name = "" + c;
                     temp.transform.SetParent(tran);
                     temp.transform.localScale = scale;
@@ -1008,7 +1008,7 @@ public class ReadDataLv4 : MonoBehaviour {
                             ball.GetComponent<SpriteRenderer>().sprite = ballPower;
                             if (ballPowerPartical && ball && ball.transform.childCount==0)
                             {
-                                GameObject effect = (GameObject)Instantiate(ballPowerPartical, ball.transform.position, Quaternion.identity);
+                                GameObject effect = Instantiate(ballPowerPartical, ball.transform.position, Quaternion.identity);
                                 effect.transform.parent = ball.transform;
                             }
                         }
