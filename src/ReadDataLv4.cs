@@ -93,7 +93,7 @@ public class ReadDataLv4 : MonoBehaviour {
 
 	void Start () {
         tran = transform;
-        if (PlayerPrefs.HasKey("continueMode") && PlayerPrefs.GetInt("continueMode") ==1)
+        if (PlayerPrefs.HasKey(StaticStrings.CONTINUE) && PlayerPrefs.GetInt(StaticStrings.CONTINUE) ==1)
         {
             FindObjectOfType<GameMaster>().loadData();
         }
