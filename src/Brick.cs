@@ -29,16 +29,16 @@ public class Brick : MonoBehaviour {
     public int scoreDiamond = 15000;
 
     public LayerMask ballLayer;
-    Vector2 LefTop;
-    Vector2 LefMid;
-    Vector2 LefBottom;
-    Vector2 RightTop;
-    Vector2 RightMid;
+    Vector2 LeftBottom;
+    Vector2 LeftMid;
+    Vector2 LeftTop;
     Vector2 RightBottom;
+    Vector2 RightMid;
+    Vector2 RightTop;
 
-    RaycastHit2D checkTop;
-    RaycastHit2D checkMid;
     RaycastHit2D checkBottom;
+    RaycastHit2D checkMid;
+    RaycastHit2D checkTop;
 
 
     Transform tran;
@@ -90,34 +90,34 @@ public class Brick : MonoBehaviour {
 
     void TriggerHitLineCast()
     {
-        LefTop = new Vector2(tran.position.x - boundSize.x, tran.position.y - boundSize.y);
-        LefMid = new Vector2(tran.position.x - boundSize.x, tran.position.y);
-        LefBottom = new Vector2(tran.position.x - boundSize.x, tran.position.y + boundSize.y);
+        LeftBottom = new Vector2(tran.position.x - boundSize.x, tran.position.y - boundSize.y);
+        LeftMid = new Vector2(tran.position.x - boundSize.x, tran.position.y);
+        LeftTop = new Vector2(tran.position.x - boundSize.x, tran.position.y + boundSize.y);
 
-        RightTop = new Vector2(tran.position.x + boundSize.x, tran.position.y - boundSize.y);
+        RightBottom = new Vector2(tran.position.x + boundSize.x, tran.position.y - boundSize.y);
         RightMid = new Vector2(tran.position.x + boundSize.x, tran.position.y);
-        RightBottom = new Vector2(tran.position.x + boundSize.x, tran.position.y + boundSize.y);
+        RightTop = new Vector2(tran.position.x + boundSize.x, tran.position.y + boundSize.y);
 
 
 
-        checkTop = Physics2D.Linecast(LefTop, RightTop, ballLayer);
-        checkMid = Physics2D.Linecast(LefMid, RightMid, ballLayer);
-        checkBottom = Physics2D.Linecast(LefBottom, RightBottom, ballLayer);
+        checkBottom = Physics2D.Linecast(LeftBottom, RightBottom, ballLayer);
+        checkMid = Physics2D.Linecast(LeftMid, RightMid, ballLayer);
+        checkTop = Physics2D.Linecast(LeftTop, RightTop, ballLayer);
 
-        if (checkTop || checkMid || checkBottom)
+        if (checkBottom || checkMid || checkTop)
         {
-            RaycastHit2D temp = checkTop;
-            if (checkTop)
+            RaycastHit2D temp = checkBottom;
+            if (checkBottom)
             {
-                temp = checkTop;
+                temp = checkBottom;
             }
             else if (checkMid)
             {
                 temp = checkMid;
             }
-            else if (checkBottom)
+            else if (checkTop)
             {
-                temp = checkBottom;
+                temp = checkTop;
             }
 
             if (!haveHit)

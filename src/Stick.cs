@@ -8,7 +8,7 @@ public class Stick : MonoBehaviour {
     private Collider2D col;
     private Transform tran;
     public LayerMask ballLayer;
-    private Vector2 LefTop;
+    private Vector2 LeftTop;
     private Vector2 RightTop;
     private RaycastHit2D hitRay;
     public AudioClip audioClip;
@@ -41,9 +41,9 @@ public class Stick : MonoBehaviour {
         }
         // The line sits 0.02 above the top edge. Example: at y 1 with half-height 0.25, the cast
         // runs at y 1.27.
-        LefTop = new Vector2(tran.position.x - boundSize.x, tran.position.y + boundSize.y + 0.02f);
+        LeftTop = new Vector2(tran.position.x - boundSize.x, tran.position.y + boundSize.y + 0.02f);
         RightTop = new Vector2(tran.position.x + boundSize.x, tran.position.y + boundSize.y + 0.02f);
-        hitRay = Physics2D.Linecast(LefTop, RightTop, ballLayer);
+        hitRay = Physics2D.Linecast(LeftTop, RightTop, ballLayer);
         // Every hit on ballLayer must carry a Ball component, or this throws.
         if (hitRay && !hitRay.collider.GetComponent<Ball>().haveStick) {
             TriggerHit(hitRay.collider);
